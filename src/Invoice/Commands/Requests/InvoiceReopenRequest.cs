@@ -1,0 +1,9 @@
+namespace Bratalor.Chargify.Domain.Invoice.Commands.Requests
+{
+    /// <summary>
+    /// Carries no data; the invoice identifier alone defines the call.
+    /// </summary>
+    public class InvoiceReopenRequest : IInvoiceRequest
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using ZettaVision.CloudCore.Domain.Requests;
+
+namespace Bratalor.Chargify.Domain.Invoice.Commands.Requests
+{
+    /// <summary>
+    /// Recipients for emailing an invoice; null lists are treated as empty.
+    /// </summary>
+    public class InvoiceSendRequest : IInvoiceRequest
+    {
+        public IEnumerable<string> RecipientEmails { get; set; }
+
+        public IEnumerable<string> CcRecipientEmails { get; set; }
+
+        public IEnumerable<string> BccReceipientEmails { get; set; }
+    }
+}
