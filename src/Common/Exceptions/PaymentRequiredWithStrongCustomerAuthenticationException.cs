@@ -20,11 +20,11 @@ namespace Bratalor.Chargify.Domain.Common.Exceptions
         {
         }
 
-        public PaymentRequiredWithStrongCustomerAuthenticationException(string message)
+        public PaymentRequiredWithStrongCustomerAuthenticationException(string message) : base(message)
         {
         }
 
-        public PaymentRequiredWithStrongCustomerAuthenticationException(string message, Exception inner)
+        public PaymentRequiredWithStrongCustomerAuthenticationException(string message, Exception inner) : base(message, inner)
         {
         }
     }

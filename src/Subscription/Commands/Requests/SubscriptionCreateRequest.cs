@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZettaVision.CloudCore.Domain.Requests;
-using Bratalor.Chargify.Domain.Payment.Enums;
 
 namespace Bratalor.Chargify.Domain.Subscription.Commands.Requests
 {
