@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Bratalor.Chargify.Domain.PaymentProfile.Models
 {
     /// <summary>
@@ -19,6 +21,7 @@ namespace Bratalor.Chargify.Domain.PaymentProfile.Models
         public string CurrentVault { get; set; }
         public string VaultToken { get; set; }
         public string BillingAddress { get; set; }
+        [JsonProperty("billing_address_2")]
         public string BillingAddress2 { get; set; }
         public string BillingCity { get; set; }
         public string BillingState { get; set; }

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using ZettaVision.CloudCore.Domain.Requests;
 
 namespace Bratalor.Chargify.Domain.PaymentProfile.Commands.Requests
@@ -17,6 +18,7 @@ namespace Bratalor.Chargify.Domain.PaymentProfile.Commands.Requests
         /// <summary>
         /// Typed as object, unlike the string BillingAddress2 on the create and import requests.
         /// </summary>
+        [JsonProperty("billing_address_2")]
         public object BillingAddress2 { get; set; }
     }
 }

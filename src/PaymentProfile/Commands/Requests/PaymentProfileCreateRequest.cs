@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using ZettaVision.CloudCore.Domain.Requests;
 
@@ -24,6 +25,7 @@ namespace Bratalor.Chargify.Domain.PaymentProfile.Commands.Requests
         public string BillingState { get; set; }
         public string BillingCountry { get; set; }
         public string BillingCity { get; set; }
+        [JsonProperty("billing_address_2")]
         public string BillingAddress2 { get; set; }
         public string BillingAddress { get; set; }
         public string Cvv { get; set; }
