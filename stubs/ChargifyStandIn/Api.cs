@@ -141,6 +141,11 @@ public static class Api
         Json(new JsonObject { [root] = row.DeepClone() }, status);
 
     /// <summary>
+    /// {"root": row}, or the service's 404 when there is no row.
+    /// </summary>
+    public static IResult Found(string root, JsonObject? row) => row == null ? NotFound() : One(root, row);
+
+    /// <summary>
     /// [{"root": row}, ...]
     /// </summary>
     public static IResult Many(string root, IEnumerable<JsonObject> rows) =>

@@ -187,11 +187,6 @@ public static class Catalogue
         return component != null && Long(component["product_family_id"]) == familyId ? component : null;
     }
 
-    private static IResult Found(string root, JsonObject? row)
-    {
-        return row == null ? NotFound() : One(root, row);
-    }
-
     /// <summary>
     /// Whether a list shows the row: archived rows only when the request includes them.
     /// </summary>

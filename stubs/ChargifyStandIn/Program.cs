@@ -43,6 +43,7 @@ public static class StandIn
             }
         });
         Catalogue.Map(app, store);
+        Customers.Map(app, store);
         return app;
     }
 
