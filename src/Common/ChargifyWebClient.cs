@@ -54,11 +54,19 @@ namespace Bratalor.Chargify.Domain.Common
         protected async Task<PagedResult<T>> GetPageAsync<T>(object query, string path, PageParametersModel? pageParameters,
             string? root, CancellationToken cancellationToken)
         {
-            var page = pageParameters?.Page ?? 1;
-            var pageSize = pageParameters?.PageSize ?? 20;
+            var (page, pageSize) = PageOf(pageParameters);
             var items = await GetAsync<List<T>>(query, WithQuery(path, ("page", page), ("per_page", pageSize)), root,
                 cancellationToken);
             return new PagedResult<T> { Items = items ?? new List<T>(), Page = page, PageSize = pageSize };
+        }
+
+        /// <summary>
+        /// One page of a list the service gave whole, for a route that takes no paging.
+        /// </summary>
+        protected static PagedResult<T> Paged<T>(IEnumerable<T> items, PageParametersModel? pageParameters)
+        {
+            var (page, pageSize) = PageOf(pageParameters);
+            return new PagedResult<T> { Items = items.Skip((page - 1) * pageSize).Take(pageSize).ToList(), Page = page, PageSize = pageSize };
         }
 
         /// <summary>
@@ -78,6 +86,15 @@ namespace Bratalor.Chargify.Domain.Common
             CancellationToken cancellationToken)
         {
             return CallAsync(method, request, path, body, false, cancellationToken);
+        }
+
+        /// <summary>
+        /// Checks a query or request against its DataAnnotations; a failure throws
+        /// ValidationException.
+        /// </summary>
+        protected static void Validate(object value)
+        {
+            Validator.ValidateObject(value, new ValidationContext(value), true);
         }
 
         /// <summary>
@@ -124,6 +141,11 @@ namespace Bratalor.Chargify.Domain.Common
             return values == null || !values.Any() ? null : string.Join(",", values.Select(value => Format(value!)));
         }
 
+        private static (int Page, int PageSize) PageOf(PageParametersModel? pageParameters)
+        {
+            return (pageParameters?.Page ?? 1, pageParameters?.PageSize ?? 20);
+        }
+
         private static string Format(object value)
         {
             return value switch
@@ -139,7 +161,7 @@ namespace Bratalor.Chargify.Domain.Common
         private async Task<JToken?> CallAsync(HttpMethod method, object validated, string path, object? body,
             bool notFoundIsNull, CancellationToken cancellationToken)
         {
-            Validator.ValidateObject(validated, new ValidationContext(validated), true);
+            Validate(validated);
             using var message = new HttpRequestMessage(method, path);
             if (body != null)
             {

@@ -24,6 +24,8 @@ public interface ISubscriptionWebClient
     /// <returns>The subscription matching the query.</returns>
     Task<SubscriptionModel> HandleAsync(SubscriptionGetByIdQuery query, CancellationToken cancellationToken = default);
 
+    Task<SubscriptionModel> HandleAsync(SubscriptionGetByReferenceQuery query, CancellationToken cancellationToken = default);
+
     /// <summary>
     /// Returns one page of subscriptions; the query carries the paging and filter values.
     /// </summary>

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Bratalor.Chargify.Domain.Subscription.Commands.Requests
 {
     /// <summary>
@@ -64,6 +66,7 @@ namespace Bratalor.Chargify.Domain.Subscription.Commands.Requests
         /// </summary>
         public string? BillingCity { get; set; }
 
+        [JsonProperty("billing_address_2")]
         public string? BillingAddress2 { get; set; }
 
         public string? BillingAddress { get; set; }
