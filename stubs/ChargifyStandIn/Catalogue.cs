@@ -179,6 +179,21 @@ public static class Catalogue
     }
 
     /// <summary>
+    /// The price of a quantity of a component at its default price point: each unit at the unit
+    /// price of the tier it falls in.
+    /// </summary>
+    public static decimal ComponentPrice(Store store, JsonObject component, decimal quantity)
+    {
+        var point = store.Find("component_price_points", Long(component["default_price_point_id"]));
+        return (point?["prices"]?.AsArray() ?? new JsonArray()).Sum(tier =>
+        {
+            var from = Math.Max(Money(tier!["starting_quantity"]), 1) - 1;
+            var to = tier["ending_quantity"] == null ? quantity : Math.Min(quantity, Money(tier["ending_quantity"]));
+            return Math.Max(to - from, 0) * Money(tier["unit_price"]);
+        });
+    }
+
+    /// <summary>
     /// The component with that id, if it belongs to that family.
     /// </summary>
     private static JsonObject? FamilyComponent(Store store, long familyId, long id)

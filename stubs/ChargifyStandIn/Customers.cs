@@ -131,17 +131,40 @@ public static class Customers
         card["last_name"] ??= customer["last_name"]?.DeepClone();
         card["current_vault"] ??= "bogus";
         card["payment_type"] = "credit_card";
+        if (number == Subscriptions.ThreeDSecureCard)
+        {
+            card["three_d_secure"] = true;
+        }
+
         store.Add("payment_profiles", card);
         return null;
     }
 
     /// <summary>
-    /// Rows whose date field (created_at unless the request names another) falls between the
-    /// request's start_datetime and end_datetime.
+    /// Sets the value of a resource's metadata entry, adding the entry when the name is new.
     /// </summary>
-    public static IEnumerable<JsonObject> Dated(IEnumerable<JsonObject> rows, HttpRequest request)
+    public static JsonObject WriteMetadata(Store store, string type, long resourceId, string? name, JsonNode? value)
+    {
+        var row = store["metadata"].FirstOrDefault(entry => Text(entry["resource_type"]) == type &&
+                Long(entry["resource_id"]) == resourceId && Text(entry["name"]) == name)
+            ?? store.Add("metadata", new JsonObject
+            {
+                ["resource_type"] = type, ["resource_id"] = resourceId, ["name"] = name, ["deleted_at"] = null
+            });
+        row["value"] = value?.DeepClone();
+        row["updated_at"] = Now();
+        return row;
+    }
+
+    /// <summary>
+    /// Rows whose date field (created_at unless the request names another, which the row may keep
+    /// under another name) falls between the request's start_datetime and end_datetime.
+    /// </summary>
+    public static IEnumerable<JsonObject> Dated(IEnumerable<JsonObject> rows, HttpRequest request,
+        IReadOnlyDictionary<string, string>? fields = null)
     {
         var field = Query(request, "date_field") ?? "created_at";
+        field = fields?.GetValueOrDefault(field) ?? field;
         var start = Query(request, "start_datetime") is { } from ? DateTimeOffset.Parse(from) : DateTimeOffset.MinValue;
         var end = Query(request, "end_datetime") is { } to ? DateTimeOffset.Parse(to) : DateTimeOffset.MaxValue;
         return rows.Where(row => Text(row[field]) is { } date && DateTimeOffset.Parse(date) >= start && DateTimeOffset.Parse(date) <= end);
@@ -162,24 +185,9 @@ public static class Customers
         IEnumerable<JsonObject> Entries(long resourceId) => metadata.Where(entry =>
             Text(entry["resource_type"]) == type && Long(entry["resource_id"]) == resourceId);
 
-        JsonArray Write(long resourceId, IEnumerable<JsonNode?> entries)
-        {
-            var written = new JsonArray();
-            foreach (var entry in entries.OfType<JsonObject>())
-            {
-                var name = Text(entry["name"]);
-                var row = Entries(resourceId).FirstOrDefault(existing => Text(existing["name"]) == name)
-                    ?? store.Add("metadata", new JsonObject
-                    {
-                        ["resource_type"] = type, ["resource_id"] = resourceId, ["name"] = name, ["deleted_at"] = null
-                    });
-                row["value"] = entry["value"]?.DeepClone();
-                row["updated_at"] = Now();
-                written.Add(Shown(row));
-            }
-
-            return written;
-        }
+        JsonArray Write(long resourceId, IEnumerable<JsonNode?> entries) => new(entries.OfType<JsonObject>()
+            .Select(entry => (JsonNode)Shown(WriteMetadata(store, type, resourceId, Text(entry["name"]), entry["value"])))
+            .ToArray());
 
         app.MapGet($"/{type}/metadata.json", (HttpRequest request) =>
         {

@@ -44,6 +44,7 @@ public static class StandIn
         });
         Catalogue.Map(app, store);
         Customers.Map(app, store);
+        Subscriptions.Map(app, store);
         return app;
     }
 
