@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using ZettaVision.CloudCore.Domain.Requests;
 
 namespace Bratalor.Chargify.Domain.Invoice.Commands.Requests
@@ -12,6 +13,10 @@ namespace Bratalor.Chargify.Domain.Invoice.Commands.Requests
 
         public IEnumerable<string> CcRecipientEmails { get; set; }
 
+        /// <summary>
+        /// The service names it bcc_recipient_emails.
+        /// </summary>
+        [JsonProperty("bcc_recipient_emails")]
         public IEnumerable<string> BccReceipientEmails { get; set; }
     }
 }
