@@ -79,6 +79,8 @@ public static class Api
     public static decimal Money(JsonNode? node) =>
         node == null ? 0 : decimal.Parse(node.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
 
+    public static long Cents(decimal amount) => (long)Math.Round(amount * 100, MidpointRounding.AwayFromZero);
+
     public static bool Flag(JsonNode? node) => node?.ToString() == "true";
 
     public static string? Text(JsonNode? node) => node?.ToString();

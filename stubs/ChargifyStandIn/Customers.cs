@@ -158,15 +158,20 @@ public static class Customers
 
     /// <summary>
     /// Rows whose date field (created_at unless the request names another, which the row may keep
-    /// under another name) falls between the request's start_datetime and end_datetime.
+    /// under another name) falls between the request's start and end, given as datetimes or as
+    /// whole days.
     /// </summary>
     public static IEnumerable<JsonObject> Dated(IEnumerable<JsonObject> rows, HttpRequest request,
         IReadOnlyDictionary<string, string>? fields = null)
     {
         var field = Query(request, "date_field") ?? "created_at";
         field = fields?.GetValueOrDefault(field) ?? field;
-        var start = Query(request, "start_datetime") is { } from ? DateTimeOffset.Parse(from) : DateTimeOffset.MinValue;
-        var end = Query(request, "end_datetime") is { } to ? DateTimeOffset.Parse(to) : DateTimeOffset.MaxValue;
+        var start = (Query(request, "start_datetime") ?? Query(request, "start_date")) is { } from
+            ? DateTimeOffset.Parse(from)
+            : DateTimeOffset.MinValue;
+        var end = Query(request, "end_datetime") is { } to ? DateTimeOffset.Parse(to)
+            : Query(request, "end_date") is { } day ? DateTimeOffset.Parse(day).AddDays(1).AddTicks(-1)
+            : DateTimeOffset.MaxValue;
         return rows.Where(row => Text(row[field]) is { } date && DateTimeOffset.Parse(date) >= start && DateTimeOffset.Parse(date) <= end);
     }
 

@@ -45,6 +45,7 @@ public static class StandIn
         Catalogue.Map(app, store);
         Customers.Map(app, store);
         Subscriptions.Map(app, store);
+        Invoices.Map(app, store);
         return app;
     }
 

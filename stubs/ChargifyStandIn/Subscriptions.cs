@@ -700,6 +700,4 @@ public static class Subscriptions
         var interval = (int)Math.Max(Long(product["interval"]), 1);
         return Text(product["interval_unit"]) == "day" ? start.AddDays(interval) : start.AddMonths(interval);
     }
-
-    private static long Cents(decimal amount) => (long)Math.Round(amount * 100, MidpointRounding.AwayFromZero);
 }
