@@ -49,7 +49,7 @@ namespace Bratalor.Chargify.Domain.Common
 
         /// <summary>
         /// Reads one page; the result reports the page and page size asked for, 1 and 20 when the
-        /// caller gives none.
+        /// caller gives none. A 404 gives null, as for one resource.
         /// </summary>
         protected async Task<PagedResult<T>> GetPageAsync<T>(object query, string path, PageParametersModel? pageParameters,
             string? root, CancellationToken cancellationToken)
@@ -57,7 +57,7 @@ namespace Bratalor.Chargify.Domain.Common
             var (page, pageSize) = PageOf(pageParameters);
             var items = await GetAsync<List<T>>(query, WithQuery(path, ("page", page), ("per_page", pageSize)), root,
                 cancellationToken);
-            return new PagedResult<T> { Items = items ?? new List<T>(), Page = page, PageSize = pageSize };
+            return items == null ? null! : new PagedResult<T> { Items = items, Page = page, PageSize = pageSize };
         }
 
         /// <summary>
