@@ -172,7 +172,7 @@ public static class Subscriptions
             var product = store.Find("products", Long(subscription["product_id"]))!;
             var start = DateTimeOffset.Now;
             StartPeriod(subscription, product, start);
-            Charge(store, subscription, Renewal(store, subscription).Sum(line => Long(line["amount_in_cents"])),
+            Charge(store, subscription, Total(Renewal(store, subscription)),
                 "Reactivation: " + Text(product["name"]));
             return Show(subscription);
         });
@@ -261,7 +261,7 @@ public static class Subscriptions
                 };
             }
 
-            subscription["current_billing_amount_in_cents"] = Renewal(store, subscription).Sum(line => Long(line["amount_in_cents"]));
+            subscription["current_billing_amount_in_cents"] = Total(Renewal(store, subscription));
             return One("allocation", store.Add("allocations", allocation));
         });
         app.MapPost("/subscriptions/{id:long}/allocations/preview.json", async (long id, HttpRequest request) =>
@@ -312,7 +312,7 @@ public static class Subscriptions
             }
 
             var lines = Renewal(store, subscription);
-            var total = lines.Sum(line => Long(line["amount_in_cents"]));
+            var total = Total(lines);
             return One("renewal_preview", new JsonObject
             {
                 ["next_assessment_at"] = subscription["next_assessment_at"]?.DeepClone(), ["subtotal_in_cents"] = total,
@@ -483,10 +483,10 @@ public static class Subscriptions
             Customers.WriteMetadata(store, "subscriptions", Long(subscription["id"]), name, value);
         }
 
-        var total = lines.Sum(line => Long(line["amount_in_cents"]));
+        var total = Total(lines);
         subscription["signup_payment_id"] = Charge(store, subscription, total, "Signup: " + Text(product["name"]));
         subscription["signup_revenue"] = (total / 100m).ToString("0.00", CultureInfo.InvariantCulture);
-        subscription["current_billing_amount_in_cents"] = Renewal(store, subscription).Sum(line => Long(line["amount_in_cents"]));
+        subscription["current_billing_amount_in_cents"] = Total(Renewal(store, subscription));
         return One("subscription", Shown(store, subscription), StatusCodes.Status201Created);
     }
 
@@ -603,7 +603,7 @@ public static class Subscriptions
         lines.AddRange(components.Where(row => row.Quantity > 0).Select(row => Line("charge", "component",
             Cents(Catalogue.ComponentPrice(store, row.Component, row.Quantity)),
             $"{Text(row.Component["name"])}: {row.Quantity.ToString(CultureInfo.InvariantCulture)}", row.Component)));
-        var subtotal = lines.Sum(line => Long(line["amount_in_cents"]));
+        var subtotal = Total(lines);
         lines.AddRange(coupons.Select(coupon => Line("adjustment", "coupon", -(coupon["percentage"] != null
             ? Cents(subtotal * Money(coupon["percentage"]) / 10000)
             : Math.Min(Long(coupon["amount_in_cents"]), subtotal)), "Coupon: " + Text(coupon["code"]), null)));
@@ -622,8 +622,8 @@ public static class Subscriptions
 
     private static JsonObject Manifest(List<JsonObject> lines, DateTimeOffset start, DateTimeOffset end)
     {
-        var charges = lines.Where(line => Text(line["transaction_type"]) == "charge").Sum(line => Long(line["amount_in_cents"]));
-        var total = lines.Sum(line => Long(line["amount_in_cents"]));
+        var charges = Total(lines.Where(line => Text(line["transaction_type"]) == "charge"));
+        var total = Total(lines);
         return new JsonObject
         {
             ["line_items"] = new JsonArray(lines.Select(line => (JsonNode)line.DeepClone()).ToArray()),
@@ -694,6 +694,8 @@ public static class Subscriptions
         subscription["current_period_ends_at"] = Stamp(PeriodEnd(product, start));
         subscription["next_assessment_at"] = subscription["current_period_ends_at"]!.DeepClone();
     }
+
+    private static long Total(IEnumerable<JsonObject> lines) => lines.Sum(line => Long(line["amount_in_cents"]));
 
     private static DateTimeOffset PeriodEnd(JsonObject product, DateTimeOffset start)
     {
