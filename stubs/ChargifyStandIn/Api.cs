@@ -153,12 +153,6 @@ public static class Api
     public static IResult Many(string root, IEnumerable<JsonObject> rows) =>
         Json(new JsonArray(rows.Select(row => (JsonNode)new JsonObject { [root] = row.DeepClone() }).ToArray()));
 
-    /// <summary>
-    /// [row, ...]
-    /// </summary>
-    public static JsonArray Bare(IEnumerable<JsonObject> rows) =>
-        new(rows.Select(row => (JsonNode)row.DeepClone()).ToArray());
-
     public static IResult NotFound() => Json(new JsonObject { ["errors"] = new JsonArray("Not Found") }, 404);
 
     public static IResult Invalid(params string[] errors) =>
