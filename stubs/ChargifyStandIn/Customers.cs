@@ -94,7 +94,7 @@ public static class Customers
                 return NotFound();
             }
 
-            if (store["subscriptions"].Any(subscription => Long(subscription["credit_card"]?["id"]) == id))
+            if (store["subscriptions"].Any(subscription => Long(subscription["payment_profile_id"]) == id))
             {
                 return Invalid("This payment profile is in use by a subscription.");
             }
