@@ -187,9 +187,6 @@ public static class Customers
     {
         var metadata = store["metadata"];
         var metafields = store["metafields"];
-        IEnumerable<JsonObject> Entries(long resourceId) => metadata.Where(entry =>
-            Text(entry["resource_type"]) == type && Long(entry["resource_id"]) == resourceId);
-
         JsonArray Write(long resourceId, IEnumerable<JsonNode?> entries) => new(entries.OfType<JsonObject>()
             .Select(entry => (JsonNode)Shown(WriteMetadata(store, type, resourceId, Text(entry["name"]), entry["value"])))
             .ToArray());
@@ -219,7 +216,8 @@ public static class Customers
             }
 
             var names = request.Query["names[]"].Concat(request.Query["name"]).ToList();
-            metadata.RemoveAll(entry => Entries(id).Contains(entry) && names.Contains(Text(entry["name"])));
+            metadata.RemoveAll(entry => Text(entry["resource_type"]) == type && Long(entry["resource_id"]) == id &&
+                names.Contains(Text(entry["name"])));
             return Results.Ok();
         });
 
